@@ -5,7 +5,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Shows or hides all children depending on the world: DreamRealityObject children are visible in
+/// Shows or hides all children depending on the world: Real children are visible in
 /// reality and hidden in the dream, and every other type does the opposite.
 /// </summary>
 public class AppearingObject : BetterMonoBehaviour
@@ -32,7 +32,7 @@ public class AppearingObject : BetterMonoBehaviour
             for (int i = 0; i < transform.childCount; i++)
             {
                 ApearingChildren[i] = transform.GetChild(i).gameObject;
-                if (Type == AppearingType.DreamRealityObject)
+                if (Type == AppearingType.Real)
                 {
                     ApearingChildren[i].SetActive(true);
                 }
@@ -49,7 +49,7 @@ public class AppearingObject : BetterMonoBehaviour
         {
             if (unreality)
             {
-                if (Type == AppearingType.DreamRealityObject)
+                if (Type == AppearingType.Real)
                 {
                     child.SetActive(false);
                 }
@@ -60,7 +60,7 @@ public class AppearingObject : BetterMonoBehaviour
             }
             else
             {
-                if (Type == AppearingType.DreamRealityObject)
+                if (Type == AppearingType.Real)
                 {
                     child.SetActive(true);
                 }

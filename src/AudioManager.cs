@@ -70,6 +70,7 @@ public class AudioManager : MonoBehaviour
 
     private void SceneManagerOnsceneLoaded(Scene arg0, LoadSceneMode arg1)
     {
+        AudioUtility.SceneStart(this);
     }
 
     private void OnDisable()

@@ -67,7 +67,7 @@ public class BreakablePlatformScript : MonoBehaviour, IChangeable
     {
         if (collision.gameObject.tag == "Player")
         {
-            if (RealitySwitcher.CurrentReality == Reality.Dream)
+            if (RealitySwitcher.CurrentReality == Realities.Unreality)
             {
                 // Only a landing from above breaks it, so touching it from the side or below
                 // leaves it whole.

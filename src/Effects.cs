@@ -189,6 +189,7 @@ public class Effects : BetterMonoBehaviour
     /// </summary>
     protected override void OnEnable()
     {
+        base.OnEnable();
         if (current == null)
         {
             current = this;

@@ -25,7 +25,7 @@ public class HugeOrbScript1 : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         // Only collectable in the Normal reality.
-        if(collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == RealitySwitcher.Reality.Normal)
+        if(collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == Realities.Reality)
         {
             Pickup();
 
@@ -35,7 +35,7 @@ public class HugeOrbScript1 : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == RealitySwitcher.Reality.Normal)
+        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == Realities.Reality)
         {
             Pickup();
 

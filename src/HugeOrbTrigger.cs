@@ -8,7 +8,7 @@ public class HugeOrbTrigger : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == RealitySwitcher.Reality.Normal)
+        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == Realities.Reality)
         {
             script.ComeDown();
             Destroy(gameObject);
@@ -18,7 +18,7 @@ public class HugeOrbTrigger : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == RealitySwitcher.Reality.Normal)
+        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == Realities.Reality)
         {
             script.ComeDown();
             Destroy(gameObject);

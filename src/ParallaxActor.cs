@@ -11,6 +11,7 @@ public class ParallaxActor : BetterMonoBehaviour
 
     protected override void OnEnable()
     {
+        base.OnEnable();
         cam = Camera.main.gameObject;
         startpos = transform.position.x;
     }

@@ -15,7 +15,7 @@ public class PauseMenuScript : MarkedUpMonoBehaviour
 
         // Pausing is allowed only in reality, when not already paused, and while cantPauseEnd is
         // false.
-        if (!Paused&&RealitySwitcher.CurrentReality == Reality.Reality && !cantPauseEnd)
+        if (!Paused&&RealitySwitcher.CurrentReality == Realities.Reality && !cantPauseEnd)
         {
             Debug.Log("Pause");
             Paused = true;

@@ -16,7 +16,7 @@ public class Pickup : MonoBehaviour
     void OnTriggerEnter2D(Collider2D collision)
     {
         // The pickup is collected only in reality. In the dream world, touching it does nothing.
-        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == Reality.Reality)
+        if (collision.gameObject.tag == "Player" && RealitySwitcher.CurrentReality == Realities.Reality)
         {
             Effects.current.ScreenShake(0.15f,2,0.2f);
             Instantiate(VFX,energyPickupScript.transform);

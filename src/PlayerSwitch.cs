@@ -35,12 +35,12 @@ public class PlayerSwitch : MonoBehaviour
         else
         {
             core.spriteRenderer.material = core.mats[0];
+            RecoveringEnergy = true;
             StartCoroutine(recovering());
             // Stopping a new iterator instance does not stop the running one; the drain loop ends
             // because RealitySwitchActive is set false next.
             StopCoroutine(unreality());
             RealitySwitchActive = false;
-            RecoveringEnergy = true;
 
         }
     }

@@ -1,8 +1,6 @@
 using Core;
 using UnityEngine;
 
-public enum Realities {Reality, Unreality}
-
 public class RealitySwitcher : BetterMonoBehaviour
 {
 
