@@ -177,7 +177,7 @@ public static class Program
             "pos=" + found.position,
             "scale=" + found.localScale,
             "color=" + (sr != null ? sr.color.ToString() : "-"),
-            "sprite=" + (sr?.sprite != null ? sr.sprite.name : "-"),
+            "sprite=" + (sr?.sprite ?? g.GetComponent<Image>()?.sprite)?.name,
             "material=" + (sr?.material != null ? sr.material.name : "-"),
             "collider=" + (col != null ? col.enabled.ToString() : "-"));
     }
