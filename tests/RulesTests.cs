@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using Core;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -128,13 +127,12 @@ public class RulesTests
         TimeManager.SlowMotion(0.5f);
         Assert.Equal(0.5f, Time.timeScale);
         Assert.Equal(0.01f, Time.fixedDeltaTime, 4);
+        World.Run(1);
         TimeManager.SlowMotion(0.05f, 0.2f);
         TimeManager.SlowDown(0.05f, 0.3f);
         Assert.Equal(0.2f, Time.timeScale);
         Assert.Equal(0.3f, TimeManager.GlobalSpeedMultiplier);
-        Thread.Sleep(150);
-        World.Run(1);
-        Assert.Equal(1, Time.timeScale);
+        Assert.True(World.Await(() => Time.timeScale == 1));
         Assert.Equal(1, TimeManager.GlobalSpeedMultiplier);
     }
 

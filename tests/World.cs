@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Core;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -57,6 +58,19 @@ public static class World
     {
         for (int i = 0; i < most && !done(); i++)
         {
+            Engine.Frame();
+        }
+        return done();
+    }
+
+    /// <summary>
+    /// Runs a frame every 10 ms of real time until done, for what waits on real time.
+    /// </summary>
+    public static bool Await(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Thread.Sleep(10);
             Engine.Frame();
         }
         return done();
