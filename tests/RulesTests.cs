@@ -132,7 +132,7 @@ public class RulesTests
         TimeManager.SlowDown(0.05f, 0.3f);
         Assert.Equal(0.2f, Time.timeScale);
         Assert.Equal(0.3f, TimeManager.GlobalSpeedMultiplier);
-        Assert.True(World.Await(() => Time.timeScale == 1));
+        Assert.True(World.Await(() => Time.timeScale == 1 && TimeManager.GlobalSpeedMultiplier == 1));
         Assert.Equal(1, TimeManager.GlobalSpeedMultiplier);
     }
 
