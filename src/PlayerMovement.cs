@@ -313,6 +313,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
             // A small upward velocity while dying; the rigidbody is frozen by Kill, so this only
             // matters if the constraints change later.
             coreRb.velocity = new Vector2(0, 1);
+            coreRb.constraints = RigidbodyConstraints2D.FreezeAll;
         }
     }
     void FixedUpdate()
