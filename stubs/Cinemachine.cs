@@ -37,7 +37,7 @@ namespace Cinemachine
         /// <summary>
         /// The whole part of pos picks the waypoint and the rest moves towards the next one.
         /// </summary>
-        public Vector3 EvaluatePosition(float pos)
+        internal Vector3 EvaluatePosition(float pos)
         {
             if (m_Waypoints.Length == 0)
             {

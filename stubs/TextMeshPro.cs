@@ -6,8 +6,7 @@ namespace TMPro
     public enum TextAlignmentOptions
     {
         Left,
-        Center,
-        Right
+        Center
     }
 
     public class TMP_Text : MonoBehaviour

@@ -21,15 +21,6 @@ namespace UnityEngine
         HideInHierarchy = 1
     }
 
-    public enum LogType
-    {
-        Error,
-        Assert,
-        Warning,
-        Log,
-        Exception
-    }
-
     [Flags]
     public enum RigidbodyConstraints2D
     {
@@ -105,7 +96,7 @@ namespace UnityEngine
         public static Vector2 down => new Vector2(0, -1);
         public static Vector2 right => new Vector2(1, 0);
 
-        public float magnitude => MathF.Sqrt(x * x + y * y);
+        internal float magnitude => MathF.Sqrt(x * x + y * y);
         public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public void Normalize()
@@ -113,7 +104,7 @@ namespace UnityEngine
             this = normalized;
         }
 
-        public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
+        internal static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 
         public static float Angle(Vector2 from, Vector2 to)
         {
@@ -157,10 +148,10 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 right => new Vector3(1, 0, 0);
 
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+        internal float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+        internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -210,7 +201,7 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+        internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -276,7 +267,7 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 extents => size * 0.5f;
+        internal Vector3 extents => size * 0.5f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
     }
@@ -292,20 +283,20 @@ namespace UnityEngine
             distance = -Vector3.Dot(normal, point);
         }
 
-        public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(normal, point) + distance;
+        internal float GetDistanceToPoint(Vector3 point) => Vector3.Dot(normal, point) + distance;
     }
 
     public static class Mathf
     {
         public const float PI = MathF.PI;
-        public const float Deg2Rad = MathF.PI / 180f;
-        public const float Rad2Deg = 180f / MathF.PI;
+        internal const float Deg2Rad = MathF.PI / 180f;
+        internal const float Rad2Deg = 180f / MathF.PI;
 
         public static float Abs(float f) => Math.Abs(f);
         public static float Sign(float f) => f >= 0 ? 1 : -1;
         public static float Round(float f) => MathF.Round(f, MidpointRounding.ToEven);
-        public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static float Clamp01(float v) => Clamp(v, 0, 1);
+        internal static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+        internal static float Clamp01(float v) => Clamp(v, 0, 1);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 
@@ -321,8 +312,8 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-        public float inTangent;
-        public float outTangent;
+        internal float inTangent;
+        internal float outTangent;
 
         public Keyframe(float time, float value, float inTangent = 0, float outTangent = 0)
         {
@@ -460,7 +451,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : FrameTime * timeScale;
     }
 
@@ -498,8 +489,8 @@ namespace UnityEngine
 
         public static void Log(object message) => Write(message?.ToString());
         public static void LogWarning(object message) => Write("Warning: " + message);
-        public static void LogError(object message) => Write("Error: " + message);
-        public static void LogException(Exception exception) => Write("Exception: " + exception);
+        internal static void LogError(object message) => Write("Error: " + message);
+        internal static void LogException(Exception exception) => Write("Exception: " + exception);
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color)
         {
@@ -677,7 +668,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInParent<T>()
+        internal T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
@@ -693,7 +684,7 @@ namespace UnityEngine
         /// <summary>
         /// Calls the method by name, private ones too, on every script of this object.
         /// </summary>
-        public void SendMessage(string methodName)
+        internal void SendMessage(string methodName)
         {
             foreach (Component c in components.ToArray())
             {
@@ -762,8 +753,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => live;
-
         internal override void Cloned()
         {
             live = false;
@@ -814,7 +803,7 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 position
         {
@@ -830,13 +819,13 @@ namespace UnityEngine
 
         public Vector3 right => rotation * Vector3.right;
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, point);
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
@@ -964,11 +953,11 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
-        public float aspect => (float)Screen.width / Screen.height;
+        internal float nearClipPlane => 0.3f;
+        internal float farClipPlane => 1000;
+        internal float aspect => (float)Screen.width / Screen.height;
 
-        public static Camera current { get; private set; }
+        internal static Camera current { get; private set; }
 
         /// <summary>
         /// The first enabled camera on an active object tagged MainCamera.
@@ -1149,7 +1138,6 @@ namespace UnityEngine
     {
         public Vector2 velocity { get; set; }
         public bool isKinematic { get; set; }
-        public float gravityScale { get; set; } = 1;
         public RigidbodyConstraints2D constraints { get; set; }
     }
 
@@ -1162,7 +1150,7 @@ namespace UnityEngine
 
         internal Vector2[] WorldPoints() => LocalPoints().Select(p => (Vector2)transform.TransformPoint(p + offset)).ToArray();
 
-        public Rigidbody2D attachedRigidbody => go.GetComponentInParent<Rigidbody2D>();
+        internal Rigidbody2D attachedRigidbody => go.GetComponentInParent<Rigidbody2D>();
 
         public Bounds bounds
         {
@@ -1223,7 +1211,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        internal static readonly Vector2 gravity = new Vector2(0, -9.81f);
 
         /// <summary>
         /// Nearest enabled collider on the mask's layers along the ray; one that holds the origin is
@@ -1836,7 +1824,7 @@ namespace UnityEngine
                     }
                     if (!body.isKinematic)
                     {
-                        body.velocity += Physics2D.gravity * body.gravityScale * dt;
+                        body.velocity += Physics2D.gravity * dt;
                     }
                     body.transform.position += (Vector3)(body.velocity * dt);
                     if (body.isKinematic)
@@ -2001,7 +1989,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         public void Invoke()
         {
