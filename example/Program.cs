@@ -139,7 +139,7 @@ public static class Program
         }
     }
 
-    public static string Status()
+    static string Status()
     {
         PlayerControllerCore player = PlayerControllerCore.current;
         PlayerSwitch energy = player != null ? player.GetComponent<PlayerSwitch>() : null;
@@ -161,7 +161,7 @@ public static class Program
             "music=" + volume.ToString(CultureInfo.InvariantCulture));
     }
 
-    public static string Inspect(string name)
+    static string Inspect(string name)
     {
         Transform found = Object.FindObjectsOfType<Transform>(true).FirstOrDefault(t => t.name == name);
         if (found == null)
