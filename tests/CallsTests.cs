@@ -10,14 +10,10 @@ using Xunit;
 /// </summary>
 public class CallsTests
 {
-    public CallsTests()
-    {
-        World.ToWorld();
-    }
-
     [Fact]
     public void DecorationsMoveFadeEchoAndComeAndGoWithScenes()
     {
+        World.ToWorld();
         Transform cloud = World.Find("Cloud").transform;
         Transform rock = World.Find("FloatingRock").transform;
         SpriteRenderer glow = World.Find("Glow").GetComponent<SpriteRenderer>();
@@ -63,6 +59,7 @@ public class CallsTests
     [Fact]
     public void SoundEffectsPlayOnTheirOwnSourcesAndGo()
     {
+        World.ToWorld();
         AudioManager audio = AudioManager.current;
         int before = audio.gameObject.GetComponents<AudioSource>().Length;
         string output = World.Output(() => audio.PlaySFX("jump"));
@@ -90,6 +87,7 @@ public class CallsTests
     [Fact]
     public void EffectsShakeSlowExplodeOverlayAndFlash()
     {
+        World.ToWorld();
         Effects fx = Effects.current;
         World.Run(1);
         fx.ScreenShake(0.05f, 2, 1);
@@ -128,6 +126,7 @@ public class CallsTests
     [Fact]
     public void DebugTextLogsAndSceneQueries()
     {
+        World.ToWorld();
         TMP_Text text = DebugUtility.PrintOnScreen("hi", 0.05f, new[]
         {
             DebugUtility.SetFontSize(9), DebugUtility.SetFontColor(Color.red), DebugUtility.SetAlignment(TextAlignmentOptions.Left)

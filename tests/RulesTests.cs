@@ -10,14 +10,10 @@ using Xunit;
 /// </summary>
 public class RulesTests
 {
-    public RulesTests()
-    {
-        World.Boot();
-    }
-
     [Fact]
     public void SaveSystemKeepsTypedValuesAcrossSaveAndLoad()
     {
+        World.Boot();
         SaveSystem.SetInt("i", 3);
         SaveSystem.SetFloat("f", 1.5f);
         SaveSystem.SetString("s", "text");
@@ -41,6 +37,7 @@ public class RulesTests
     [Fact]
     public void SaveSystemMissingAndDeletedKeysReadAsDefaults()
     {
+        World.Boot();
         Assert.Equal(0, SaveSystem.GetInt("missing"));
         Assert.Equal("", SaveSystem.GetString("missing"));
         Assert.False(SaveSystem.GetBool("missing"));
@@ -60,6 +57,7 @@ public class RulesTests
     [Fact]
     public void SaveSystemUnsupportedArraysWarnAndGiveDefaults()
     {
+        World.Boot();
         string output = World.Output(() => SaveSystem.SetArray("colors", new[] { Color.red }));
         Assert.Contains("no such array type", output);
         Assert.Equal(default(Color), SaveSystem.GetArray<Color>("colors")[0]);
@@ -68,6 +66,7 @@ public class RulesTests
     [Fact]
     public void DatabasesFindByTitleAndDropClipless()
     {
+        World.Boot();
         AudioClip a = AudioClip.Create("a", 44100, 1, 44100, false);
         AudioClip b = AudioClip.Create("b", 44100, 1, 44100, false);
         SoundsDatabase sounds = ScriptableObject.CreateInstance<SoundsDatabase>();
@@ -90,6 +89,7 @@ public class RulesTests
     [Fact]
     public void SoundValuesAndVariance()
     {
+        World.Boot();
         Sound sound = new Sound(AudioClip.Create("s", 100, 1, 100, false), 0.5f, 2, true) { loop = true };
         Dictionary<string, float> values = sound.GetValues();
         Assert.Equal(2, values["PitchMax"]);
@@ -111,6 +111,7 @@ public class RulesTests
     [Fact]
     public void TimeManagerMultiplierStopResetAndSlowMotion()
     {
+        World.Boot();
         List<float> changes = new List<float>();
         FloatEvent listener = changes.Add;
         TimeManager.ONTimeScaleChanged += listener;
@@ -139,6 +140,7 @@ public class RulesTests
     [Fact]
     public void ArraysTexturesAndInputReads()
     {
+        World.Boot();
         int[] start = { 1, 2 };
         Assert.Equal(new[] { 1, 2, 3 }, start.AddElementToArray(3));
         Assert.Equal(2, start.Length);
