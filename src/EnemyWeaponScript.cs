@@ -47,6 +47,7 @@ public class EnemyWeaponScript : MonoBehaviour
         transform.rotation= Quaternion.Euler(0,0,aimAngle/2);
         anim.SetTrigger("Attack");
         enemyScript.Attacking = true;
+        enemyScript.CanAttack = false;
         AudioManager.current.PlaySFX("enemyStab");
     }
     /// <summary>

@@ -146,6 +146,7 @@ public class WorldTests
         Assert.True(enemy.Noticed);
         string output = World.Output(() => Assert.True(World.RunUntil(() => World.Player.Dying, 120)));
         Assert.Contains("sound: enemyStab", output);
+        Assert.False(enemy.CanAttack);
 
         World.ToWorld();
         enemy = World.Find<EnemyScript>();
