@@ -103,6 +103,7 @@ public class PlayerTests
         World.Hold(1);
         World.Run(1);
         World.Hold(0);
+        float start = X;
         string output = World.Output(() => World.Press(World.Input.Fire, 2));
         Assert.Contains("sound: SlideNormal", output);
         Assert.True(World.Player.Sliding);
@@ -112,7 +113,8 @@ public class PlayerTests
         World.Run(20);
         Assert.Equal(states.SlideIdle, World.Player.currentAnimation);
         Assert.True(World.RunUntil(() => !World.Player.Sliding, 60));
-        Assert.True(X > 2);
+        float flat = X - start;
+        Assert.True(flat > 2);
         Assert.False(Movement.CanSlide);
         Assert.False(Movement.SlideParticles.isPlaying);
         Assert.True(World.RunUntil(() => Movement.CanSlide, 70));
@@ -124,9 +126,24 @@ public class PlayerTests
         Assert.True(World.RunUntil(() => !World.Player.Sliding, 60));
 
         World.Put(-8, 3);
+        World.Run(60);
+        start = X;
+        World.Run(60);
+        Assert.Equal(start, X, 3);
         World.Hold(-1);
         Assert.True(World.RunUntil(() => Math.Abs(World.Player.playerAnimTransform.rotation.z) > 0.05f, 120));
         Assert.True(Movement.isGrounded && Y > 1);
+
+        World.Put(-12, 4);
+        World.Hold(1);
+        World.Run(30);
+        World.Hold(0);
+        start = X;
+        World.Input.Fire.Press();
+        Assert.True(World.RunUntil(() => World.Player.Sliding, 10));
+        Assert.True(World.RunUntil(() => !World.Player.Sliding, 300));
+        World.Input.Fire.Release();
+        Assert.True(X - start > flat + 2);
     }
 
     [Fact]
