@@ -34,11 +34,6 @@ public class CallsTests
         World.Run(60);
         Assert.DoesNotContain(Object.FindObjectsOfType<FadeToColor>(), f => f.name == "Echo");
 
-        GameObject statue = World.Find("Statue");
-        statue.GetComponent<ChangeMaterials>().ChangeMatFriendly();
-        Assert.Equal("StatueFriendly", statue.GetComponent<SpriteRenderer>().material.name);
-        Assert.Equal("StatueVFX", statue.transform.GetChild(0).name);
-
         GameObject keeper = new GameObject("Keeper");
         keeper.AddComponent<DontDestroyOnLoad>().includeChildren = false;
         new GameObject("Kid").transform.SetParent(keeper.transform);

@@ -61,10 +61,12 @@ public class MenuTests
         Assert.Equal("SoundOn", icon.sprite.name);
         Assert.Equal(0, Level("MusicVolume"));
 
-        UsefulMethodsForUnityEvents events = World.Find<UsefulMethodsForUnityEvents>();
-        events.MuteAudio("True");
-        Assert.Equal(-80, Level("EffectsVolume"));
-        events.MuteAudio("true");
+        World.Click("MuteOn");
+        Assert.Equal(-80, Level("MusicVolume"));
+        World.Click("MuteOff");
+        Assert.Equal(0, Level("MusicVolume"));
+        World.Click("MuteOn");
+        World.Find<UsefulMethodsForUnityEvents>().MuteAudio("true");
         Assert.Equal(0, Level("EffectsVolume"));
     }
 

@@ -38,6 +38,9 @@ public class WorldTests
         Assert.True(enemy.CanMove);
         Assert.True(Effects.current.GetVolume("BloomDream").weight > 0);
         Assert.Contains(Object.FindObjectsOfType<FadeToColor>(), f => f.name == "Echo");
+        GameObject statue = World.Find("Statue");
+        Assert.Equal("StatueFriendly", statue.GetComponent<SpriteRenderer>().material.name);
+        Assert.Equal("StatueVFX", statue.transform.GetChild(0).name);
 
         RealitySwitcher.SwitchReality();
         World.Run(1);
@@ -259,15 +262,17 @@ public class WorldTests
         World.Run(10);
         Assert.Equal(0, World.Player.transform.position.x, 2);
 
+        World.Click("TimeOff");
+        Assert.False(World.Find("TimeWatch").activeSelf);
+        World.Click("TimeOn");
+        Assert.True(World.Find("TimeWatch").activeSelf);
+
         World.Click("Resume");
         World.Run(30);
         Assert.False(World.Find("Resume").activeSelf);
+        Assert.False(World.Find("TimeOff").activeSelf);
         Assert.False(pause.Paused);
         Assert.Equal(1, TimeManager.GlobalSpeedMultiplier);
-        pause.TurnTimeOff();
-        Assert.False(World.Find("TimeWatch").activeSelf);
-        pause.TurnTimeON();
-        Assert.True(World.Find("TimeWatch").activeSelf);
 
         World.Press(World.Input.Pause);
         World.Run(30);
