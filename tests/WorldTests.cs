@@ -235,7 +235,7 @@ public class WorldTests
     {
         World.ToWorld();
         Assert.Null(World.Find("Scene Camera"));
-        Assert.Equal(12f * 16 / 9, Camera.main.GetComponent<BoxCollider2D>().size.x, 3);
+        Assert.Equal(24f * 16 / 9, Camera.main.GetComponent<BoxCollider2D>().size.x, 3);
         Assert.Equal(10, Camera.main.transform.position.x, 1);
         World.Put(34, 0);
         World.Hold(1);
@@ -308,6 +308,7 @@ public class WorldTests
         World.ToWorld();
         CinemachineVirtualCamera cam = GameObject.FindGameObjectWithTag("VCam").GetComponent<CinemachineVirtualCamera>();
         Animator crown = World.Find("Crown").GetComponent<Animator>();
+        float size = Camera.main.orthographicSize;
         World.Put(70.3f, 0);
         World.Run(3);
         Assert.Equal("credits", World.Find<CrossfadeAudioManager>().currentTrack.title);
@@ -316,11 +317,13 @@ public class WorldTests
         Assert.False(World.Player.spriteRenderer.enabled);
         Assert.False(World.Player.light.activeSelf);
         World.Run(200);
-        Assert.True(cam.m_Lens.OrthographicSize < 6);
+        Assert.True(cam.m_Lens.OrthographicSize < size);
         Assert.False(World.Find("EndText").activeSelf);
         World.Run(180);
         Assert.True(World.Find("EndText").activeSelf);
         Assert.True(World.RunUntil(() => World.Scene == "Menu", 35 * 60));
         Assert.Equal(0, SaveSystem.GetInt("CameraPoint"));
+        World.Run(1);
+        Assert.Equal(size, Camera.main.orthographicSize);
     }
 }
