@@ -76,6 +76,7 @@ public static class Program
             return;
         }
         string arg = words.Length > 1 ? words[1] : "";
+        string name = string.Join(" ", words.Skip(1));
         Inputs.PlayerActions player = CustomInputSystem.Inputs?.Player;
         switch (words[0])
         {
@@ -111,10 +112,10 @@ public static class Program
                 framesLeft = int.TryParse(arg, out int n) && n > 0 ? n : 1;
                 break;
             case "click":
-                Button button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == arg);
+                Button button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
                 if (button == null)
                 {
-                    Console.WriteLine("no button " + arg);
+                    Console.WriteLine("no button " + name);
                 }
                 else
                 {
@@ -128,7 +129,7 @@ public static class Program
                 Console.WriteLine(Status());
                 break;
             case "inspect":
-                Console.WriteLine(Inspect(arg));
+                Console.WriteLine(Inspect(name));
                 break;
             case "quit":
                 Application.Quit();
