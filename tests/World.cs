@@ -17,7 +17,7 @@ using Object = UnityEngine.Object;
 /// </summary>
 public static class World
 {
-    public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs-" + Environment.ProcessId + ".json");
+    public static readonly string PrefsFile = Path.Combine(AppContext.BaseDirectory, "playerprefs-" + Environment.ProcessId + ".json");
 
     public static string Scene => SceneManager.GetActiveScene().name;
     public static Inputs.PlayerActions Input => CustomInputSystem.Inputs.Player;
