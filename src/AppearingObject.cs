@@ -25,8 +25,7 @@ public class AppearingObject : BetterMonoBehaviour
     {
         if (scene.name == "WorldLevel")
         {
-            // This subscribes on every WorldLevel load while OnDisable removes it once, so
-            // repeated loads can stack several Change handlers.
+            RealitySwitcher.SwitchEvent -= Change;
             RealitySwitcher.SwitchEvent += Change;
             ApearingChildren = new GameObject[transform.childCount];
             for (int i = 0; i < transform.childCount; i++)
@@ -74,5 +73,6 @@ public class AppearingObject : BetterMonoBehaviour
     private void OnDisable()
     {
         RealitySwitcher.SwitchEvent -= Change;
+        SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 }

@@ -61,7 +61,7 @@ public class AudioManager : MonoBehaviour
 
     private void OnValidate()
     {
-        foreach (var track in AudioEditorUtility.GetTracksDatabase().tracks)
+        foreach (var track in tracks.tracks)
         {
             trackTitles.Add(track.title);
         }
@@ -191,7 +191,7 @@ public class AudioManager : MonoBehaviour
         }      
         foreach (var source in currentlyPlayingSources)
         {
-            if (source.clip.name == clipName)
+            if (source != null && source.clip.name == clipName)
             {
                 source.Stop();
                 Destroy(source);

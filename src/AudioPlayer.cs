@@ -14,6 +14,11 @@ public class AudioPlayer : BetterMonoBehaviour {
 
 	}
 
+	void OnDestroy()
+	{
+		RealitySwitcher.SwitchEvent -= SwitchEvent;
+	}
+
 	void SwitchEvent(bool dream)
     {
 		if (dream)

@@ -75,12 +75,12 @@ public class CrossfadeAudioManager : MonoBehaviour
     /// </summary>
     public void Fade(Track track)
     {
-        if(timeInFadeIn <= track.fadeInTime && FadeInSource != null){
+        if(timeInFadeIn <= 1 && FadeInSource != null){
             timeInFadeIn += Time.deltaTime / track.fadeInTime;
             FadeInSource.volume = track.fadeInCurve.Evaluate(timeInFadeIn);
         }
 
-        if(timeInFadeOut <= track.fadeOutTime && FadeOutSource != null){
+        if(timeInFadeOut <= 1 && FadeOutSource != null){
             timeInFadeOut += Time.deltaTime / track.fadeOutTime;
            FadeOutSource.volume = track.fadeOutCurve.Evaluate(timeInFadeOut);
         }

@@ -10,11 +10,11 @@ public class EchoScript : MonoBehaviour
     Coroutine spawnRoutine;
 
     /// <summary>
-    /// Each call starts a new coroutine and overwrites the stored one, so calling twice leaves one
-    /// that Disable cannot stop.
+    /// Each call stops the stored coroutine before it starts a new one, so only one spawns echoes.
     /// </summary>
     public void Enable()
     {
+        Disable();
         spawning = true;
         spawnRoutine = StartCoroutine(EchoSpawning());
     }

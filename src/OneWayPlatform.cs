@@ -25,7 +25,7 @@ public class OneWayPlatform : MonoBehaviour
         waitTime = maxWaitTime;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         CustomInputSystem.Inputs.Player.Jump.performed -= ResetPlatform;
     }

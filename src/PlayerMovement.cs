@@ -72,6 +72,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
     public Color[] realityParticlesColor;
     public Color[] nonrealityParticlesColor;
     bool PreSlide;
+    Coroutine slideRoutine;
 
     private void Awake()
     {
@@ -147,7 +148,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
                 if (CanSlide && isGrounded)
                 {
                     Effects.current.ScreenShake(.1f, 1, .3f);
-                    StartCoroutine(Slide());
+                    slideRoutine = StartCoroutine(Slide());
                 }
             }
         }
@@ -279,7 +280,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
         {
             // Rotation is only applied inside these angle bands, about 22 to 30 degrees, about 45
             // degrees, or flat; other angles leave the last rotation in place.
-            if (lastSlopeAngle > 22 && dr < 30 || (lastSlopeAngle > 44 && lastSlopeAngle < 46) || lastSlopeAngle > -1 && lastSlopeAngle < 1)
+            if (lastSlopeAngle > 22 && lastSlopeAngle < 30 || (lastSlopeAngle > 44 && lastSlopeAngle < 46) || lastSlopeAngle > -1 && lastSlopeAngle < 1)
             {
                 core.ChangeRotation(new Vector3(0, 0, dr));
             }
@@ -397,7 +398,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
             // shorter than a frame, so each step is about one frame.
             for (int i = 0; i < slideTime; i++)
             {
-                float CurrentSpeed = Mathf.Lerp(SlidingSpeed, EndSlidingSpeed, (float)i/slideTime) + bonusSpeed*Time.deltaTime;
+                float CurrentSpeed = Mathf.Lerp(SlidingSpeed, EndSlidingSpeed, (float)i/slideTime) + Mathf.Sign(SlidingSpeed) * bonusSpeed*Time.deltaTime;
 
                 if (!isOnSlope)
                 {
@@ -420,7 +421,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
                         // Uphill while holding fire, the counter resets so the slide lasts until
                         // speed reaches 12 or fire is released; bonusSpeed grows by 0.02 per step
                         // but is scaled by deltaTime, so the gain is small.
-                        if (CustomInputSystem.Inputs.Player.Fire.IsPressed() && CurrentSpeed < 12)
+                        if (CustomInputSystem.Inputs.Player.Fire.IsPressed() && Mathf.Abs(CurrentSpeed) < 12)
                         {
                             i = 0;
                             bonusSpeed += 0.02f;
@@ -446,7 +447,10 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
     {
         PreSlide = false;
         core.Sliding = false;
-        StopCoroutine(Slide());
+        if (slideRoutine != null)
+        {
+            StopCoroutine(slideRoutine);
+        }
 
         SlideParticles.Stop();
         SlideParticles2.Stop();

@@ -14,7 +14,7 @@ public class PlayerSwitch : MonoBehaviour
 
     public PlayerControllerCore core;
 
-    private void Awake()
+    private void OnEnable()
     {
         RealitySwitcher.SwitchEvent += SwitchEvent;
     }

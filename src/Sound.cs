@@ -27,6 +27,7 @@ public class Sound
         title = clip.name;
         this.volume = new Vector2(volume, volume);
         this.pitchVariance = new Vector2(pitch, pitch);
+        this.loop = loop;
     }
 
     /// <summary>

@@ -22,6 +22,7 @@ public class Track
     public Track(AudioClip clip, string name = "")
     {
         this.clip = clip;
+        title = name;
         if (name == "")
         {
             title = clip.name;

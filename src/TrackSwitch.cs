@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using NaughtyAttributes;
 using UnityEngine;
 #if UNITY_EDITOR
@@ -57,7 +58,7 @@ public class TrackSwitchEditor : Editor
         var path = prop.propertyPath.Replace(".Array.data[", "[");
         object obj = prop.serializedObject.targetObject;
         var elements = path.Split('.');
-        foreach (var element in elements)
+        foreach (var element in elements.Take(elements.Length - 1))
         {
             if (element.Contains("["))
             {

@@ -1107,8 +1107,16 @@ namespace UnityEngine
     {
         float startedAt;
         bool playing;
+        AudioClip playedClip;
 
-        public AudioClip clip { get; set; }
+        /// <summary>
+        /// Reading it from a destroyed source throws, as the engine does.
+        /// </summary>
+        public AudioClip clip
+        {
+            get => destroyed ? throw new NullReferenceException("The AudioSource has been destroyed.") : playedClip;
+            set => playedClip = value;
+        }
         public float volume { get; set; } = 1;
         public float pitch { get; set; } = 1;
         public float time { get; set; }

@@ -76,6 +76,7 @@ public class CallsTests
         Assert.False(jump.isPlaying);
         World.Run(1);
         Assert.True(jump == null);
+        audio.StopSFX("jump");
         Assert.True(World.Await(() => World.Player.GetComponent<AudioSource>() == null));
     }
 

@@ -94,6 +94,15 @@ public class PlayerTests
         Assert.True(World.RunUntil(() => Y < 0.05f, 60));
         World.Run(10);
         Assert.True(Y > 0.3f);
+
+        Assert.True(World.RunUntil(Landed, 120));
+        World.Press(World.Input.Fire, 2);
+        World.Press(World.Input.Jump);
+        World.Input.Fire.Press();
+        Assert.True(World.RunUntil(() => World.Player.Sliding, 60));
+        World.Input.Fire.Release();
+        World.Run(5);
+        Assert.True(World.Player.Sliding);
     }
 
     [Fact]
@@ -150,6 +159,8 @@ public class PlayerTests
     public void SwitchEntersTheDreamDrainsReturnsAndRecovers()
     {
         World.ToWorld();
+        World.Player.gameObject.SetActive(false);
+        World.Player.gameObject.SetActive(true);
         List<bool> heard = new List<bool>();
         BoolEvent listener = heard.Add;
         RealitySwitcher.SwitchEvent += listener;

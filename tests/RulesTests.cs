@@ -90,7 +90,7 @@ public class RulesTests
     public void SoundValuesAndVariance()
     {
         World.Boot();
-        Sound sound = new Sound(AudioClip.Create("s", 100, 1, 100, false), 0.5f, 2, true) { loop = true };
+        Sound sound = new Sound(AudioClip.Create("s", 100, 1, 100, false), 0.5f, 2, true);
         Dictionary<string, float> values = sound.GetValues();
         Assert.Equal(2, values["PitchMax"]);
         Assert.Equal(0.5f, values["VolumeMin"]);

@@ -52,6 +52,17 @@ public class WorldTests
         Assert.Equal(22000, Eq());
         Assert.True(World.Find("Orb").activeSelf);
         Assert.False(enemy.CanMove);
+
+        GameObject keeper = new GameObject("Keeper");
+        keeper.AddComponent<AppearingObject>();
+        GameObject kid = new GameObject("KeeperKid");
+        kid.transform.SetParent(keeper.transform);
+        kid.SetActive(false);
+        Object.DontDestroyOnLoad(keeper);
+        keeper.SetActive(false);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("WorldLevel");
+        World.Run(2);
+        Assert.False(kid.activeSelf);
     }
 
     [Fact]
@@ -298,7 +309,15 @@ public class WorldTests
         AudioUtility.PlayTrack("nothing");
         Assert.Null(music.FadeInSource.clip);
         Assert.Equal("action", music.FadeOutSource.clip.name);
+        Assert.Equal("Null", music.currentTrack.title);
         World.Run(200);
+        Assert.Equal(0, music.FadeOutSource.volume, 2);
+
+        Track credits = AudioManager.current.tracks.GetTrack("credits");
+        credits.fadeInTime = credits.fadeOutTime = 0.5f;
+        AudioUtility.PlayTrack("credits");
+        World.Run(60);
+        Assert.Equal(1, music.FadeInSource.volume, 2);
         Assert.Equal(0, music.FadeOutSource.volume, 2);
     }
 

@@ -97,7 +97,10 @@ namespace Core
             // rule used for x.
             Movement.upDown = Mathf.Round(So.y);
             // Needs a mouse; Mouse.current is null when none is connected.
-            worldMousePos = cam.ScreenToWorldPoint(Mouse.current.position.ReadValue());
+            if (Mouse.current != null)
+            {
+                worldMousePos = cam.ScreenToWorldPoint(Mouse.current.position.ReadValue());
+            }
         }
 
         protected override void OnDisable()
