@@ -300,7 +300,7 @@ public class Effects : BetterMonoBehaviour
         if (GetVolume(name) != null)
         {
             timeInVolumeEdit = 0;
-            currentFadingVolumes.Add(new FadingVolume(GetPostProcessingVolumeVolume(name), time));
+            currentFadingVolumes.Add(new FadingVolume(GetPostProcessingVolume(name), time));
         }
     }
 
@@ -320,7 +320,7 @@ public class Effects : BetterMonoBehaviour
             p.volume.weight = 0;
         }
     }
-    public PostProcessingVolume GetPostProcessingVolumeVolume(string name)
+    public PostProcessingVolume GetPostProcessingVolume(string name)
     {
         foreach (PostProcessingVolume p in PostProcessingVolumes)
         {

@@ -71,18 +71,18 @@ public class FocusManager : MarkedUpMonoBehaviour
         if (Gamepad.current != null)
         {
             // If nothing carries this tag, the lookup yields null and the selection is cleared.
-            var Playbutton = GameObject.FindGameObjectWithTag("PlayButtonMenu");
+            var playButton = GameObject.FindGameObjectWithTag("PlayButtonMenu");
 
-            EventSystem.current.SetSelectedGameObject(Playbutton);
+            EventSystem.current.SetSelectedGameObject(playButton);
         }
     }
     public void FindFocusPause()
     {
         if (Gamepad.current != null)
         {
-            var Playbutton = GameObject.FindGameObjectWithTag("PauseButton");
+            var pauseButton = GameObject.FindGameObjectWithTag("PauseButton");
 
-            EventSystem.current.SetSelectedGameObject(Playbutton);
+            EventSystem.current.SetSelectedGameObject(pauseButton);
         }
     }
     public void FocusThis(GameObject gameobject)

@@ -268,11 +268,11 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
 
         // The slope angle is always positive from Vector2.Angle, so the tilt sign comes from the
         // slope tangent: a tangent that points up flips it so the sprite leans into the slope.
-        float dr = lastSlopeAngle;
+        float tiltAngle = lastSlopeAngle;
 
         if(slopeNormalPerp.y>0)
         {
-            dr = lastSlopeAngle * -1;
+            tiltAngle = lastSlopeAngle * -1;
         }
 
 
@@ -282,7 +282,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
             // degrees, or flat; other angles leave the last rotation in place.
             if (lastSlopeAngle > 22 && lastSlopeAngle < 30 || (lastSlopeAngle > 44 && lastSlopeAngle < 46) || lastSlopeAngle > -1 && lastSlopeAngle < 1)
             {
-                core.ChangeRotation(new Vector3(0, 0, dr));
+                core.ChangeRotation(new Vector3(0, 0, tiltAngle));
             }
         }
         else if (isGrounded && !core.Sliding)
@@ -290,7 +290,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
             if (lastSlopeAngle > 22 && lastSlopeAngle < 30 || (lastSlopeAngle > 44 && lastSlopeAngle < 46) || lastSlopeAngle > -1 && lastSlopeAngle < 1)
             {
                 // Walking uses half the slope angle so the sprite tilts less than when sliding.
-                core.ChangeRotation(new Vector3(0, 0, dr/2));
+                core.ChangeRotation(new Vector3(0, 0, tiltAngle/2));
             }
         }
         else
@@ -303,11 +303,11 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
         {
             // Degrees to radians: 0.017453292 is pi/180, so a 30 degree slope gives about 0.524
             // rad. A left-facing player turns the particles pi around Y, so the Z sign flips.
-            SlideParticles.startRotation3D = new Vector3(0, Mathf.PI, dr * 0.017453292f);
+            SlideParticles.startRotation3D = new Vector3(0, Mathf.PI, tiltAngle * 0.017453292f);
         }
         else
         {
-            SlideParticles.startRotation3D = new Vector3(0, 0, -dr * 0.017453292f);
+            SlideParticles.startRotation3D = new Vector3(0, 0, -tiltAngle * 0.017453292f);
         }
         if(core.Dying)
         {
@@ -519,37 +519,37 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
     bool OnGroundSensor(Transform sensor)
     {
         RaycastHit2D hit;
-        Vector3 newVector;
+        Vector3 position;
 
-        newVector = sensor.position;
-        hit = Physics2D.Raycast(newVector, Vector2.down, groundCheckDistance, whatIsGround);
+        position = sensor.position;
+        hit = Physics2D.Raycast(position, Vector2.down, groundCheckDistance, whatIsGround);
         if (hit.collider != null)
         {
-            Debug.DrawRay(newVector, Vector2.down * groundCheckDistance, Color.green);
+            Debug.DrawRay(position, Vector2.down * groundCheckDistance, Color.green);
             return true;
         }
         else
         {
-            Debug.DrawRay(newVector, Vector2.down * groundCheckDistance, Color.red);
+            Debug.DrawRay(position, Vector2.down * groundCheckDistance, Color.red);
             return false;
         }
     }
     bool CloseToGroundSensor(Transform sensor)
     {
         RaycastHit2D hit;
-        Vector3 newVector;
+        Vector3 position;
 
 
-        newVector = sensor.position;
-        hit = Physics2D.Raycast(newVector, Vector2.down, groundCheckDistance + groundBonusCheckDistance, whatIsGround);
+        position = sensor.position;
+        hit = Physics2D.Raycast(position, Vector2.down, groundCheckDistance + groundBonusCheckDistance, whatIsGround);
         if (hit.collider != null)
         {
-            Debug.DrawRay(newVector, Vector2.down * (groundCheckDistance + groundBonusCheckDistance), Color.blue);
+            Debug.DrawRay(position, Vector2.down * (groundCheckDistance + groundBonusCheckDistance), Color.blue);
             return true;
         }
         else
         {
-            Debug.DrawRay(newVector, Vector2.down * (groundCheckDistance + groundBonusCheckDistance), Color.red);
+            Debug.DrawRay(position, Vector2.down * (groundCheckDistance + groundBonusCheckDistance), Color.red);
             return false;
         }
     }

@@ -5,9 +5,10 @@ using Core;
 public interface IChangeable
 {
     /// <summary>
-    /// The argument is the new reality state; TestObject treats true as the real world.
+    /// The argument is true when the world switches to the dream and false on the way back to
+    /// reality.
     /// </summary>
-    void Change(bool reality);
+    void Change(bool dream);
 }
 
 public enum Realities

@@ -19,9 +19,9 @@ public class TestObject : MonoBehaviour, IChangeable
     /// <summary>
     /// true shows white; false shows the colour red, even though field c is never read.
     /// </summary>
-    public void Change(bool reality)
+    public void Change(bool dream)
     {
-        if (reality)
+        if (dream)
         {
             r.color = Color.white;
         }

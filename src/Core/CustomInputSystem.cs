@@ -69,25 +69,25 @@ namespace Core
 
         void Update()
         {
-            Vector2 So;
+            Vector2 move;
             if (isTimeAffected)
             {
                 // Scaling by the global multiplier means that when time is stopped (multiplier 0),
                 // movement reads as zero.
-                So = Inputs.Player.Move.ReadValue<Vector2>() * TimeManager.GlobalSpeedMultiplier;
+                move = Inputs.Player.Move.ReadValue<Vector2>() * TimeManager.GlobalSpeedMultiplier;
                 
             }
             else
             {
-                So = Inputs.Player.Move.ReadValue<Vector2>();
+                move = Inputs.Player.Move.ReadValue<Vector2>();
             }
 
-            Movement.eightDir = So;
+            Movement.eightDir = move;
 
             // leftRight is only -1, 0 or 1. For example, x = 0.3 gives 1.
-            if (So.x != 0)
+            if (move.x != 0)
             {
-                Movement.leftRight = Mathf.Sign(So.x);
+                Movement.leftRight = Mathf.Sign(move.x);
             }
             else
             {
@@ -95,7 +95,7 @@ namespace Core
             }
             // Rounds so that y = 0.5 becomes 0 and y = 0.7 becomes 1; this differs from the sign
             // rule used for x.
-            Movement.upDown = Mathf.Round(So.y);
+            Movement.upDown = Mathf.Round(move.y);
             // Needs a mouse; Mouse.current is null when none is connected.
             if (Mouse.current != null)
             {

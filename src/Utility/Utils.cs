@@ -27,8 +27,8 @@ namespace Utility
         /// </summary>
         public static GameObject FindObjectWithInterface<T>(bool includeInactive)
         {
-            var allScenes = SceneManager.GetActiveScene().GetRootGameObjects();
-            foreach (var obj in allScenes)
+            var rootObjects = SceneManager.GetActiveScene().GetRootGameObjects();
+            foreach (var obj in rootObjects)
             {
                 if (obj.GetComponent<T>() != null)
                 {
@@ -45,17 +45,17 @@ namespace Utility
         /// </summary>
         public static List<GameObject> FindObjectsWithInterface<T>(bool includeInactive = true)
         {
-            var allScenes = SceneManager.GetActiveScene().GetRootGameObjects();
-            List<GameObject> sceneIChangeables = new List<GameObject>();
-            foreach (GameObject t in allScenes)
+            var rootObjects = SceneManager.GetActiveScene().GetRootGameObjects();
+            List<GameObject> objectsWithInterface = new List<GameObject>();
+            foreach (GameObject obj in rootObjects)
             {
-                if (t.GetComponentInChildren<T>() != null)
+                if (obj.GetComponentInChildren<T>() != null)
                 {
-                    sceneIChangeables.Add(t);
+                    objectsWithInterface.Add(obj);
                 }
             }
 
-            return sceneIChangeables;
+            return objectsWithInterface;
         }
 
         public static Texture2D ColorToTexture2D(Color color)
