@@ -38,14 +38,9 @@ public class AudioManager : MonoBehaviour
     void Awake()
     {
         current = this;
-        float music = 0;
-        float effect = 0;
         // Reads the mixer's exposed levels once, so Mute(false) can put them back later.
-        MixerGroup.audioMixer.GetFloat("MusicVolume", out music);
-        MixerGroup.audioMixer.GetFloat("EffectsVolume", out effect);
-
-        tempMusicVolume = music;
-        tempSFXVolume = effect;
+        MixerGroup.audioMixer.GetFloat("MusicVolume", out tempMusicVolume);
+        MixerGroup.audioMixer.GetFloat("EffectsVolume", out tempSFXVolume);
     }
 
     private void OnEnable()

@@ -57,7 +57,7 @@ public class CameraPoints : BetterMonoBehaviour
                 int realIndex = int.Parse(point.gameObject.name) - 1;
 
                 Debug.Log(realIndex.ToString() + "/" + pointsForCamera.Count().ToString());
-                waypoints[int.Parse(point.gameObject.name) - 1].position = point.position;
+                waypoints[realIndex].position = point.position;
             }
             Player = GameObject.FindGameObjectWithTag("Player").transform;
 

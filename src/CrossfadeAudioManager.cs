@@ -50,8 +50,7 @@ public class CrossfadeAudioManager : MonoBehaviour
                 {
                     // A placeholder replaces null so Update keeps fading. A non-empty name keeps
                     // Track from reading clip.name on the null clip.
-                    Track nTrack = new Track(null, "Null");
-                    currentTrack = nTrack;
+                    currentTrack = new Track(null, "Null");
                     
                     
                     if (FadeOutSource != null)

@@ -91,7 +91,7 @@ public class EnemyScript : BetterMonoBehaviour, IChangeable, IEnemy
                     {
                         rb.velocity = new Vector2(moveSpeed, 0);
                         if(!Noticed) { 
-                        animScript.ChangeState(EnemyStates.Notice);;
+                        animScript.ChangeState(EnemyStates.Notice);
                         Noticed=true;}
                     }
                     else
@@ -108,7 +108,7 @@ public class EnemyScript : BetterMonoBehaviour, IChangeable, IEnemy
                         rb.velocity = new Vector2(-moveSpeed, 0);
                         if (!Noticed)
                         {
-                            animScript.ChangeState(EnemyStates.Notice);;
+                            animScript.ChangeState(EnemyStates.Notice);
                             Noticed=true;}
                     }
                     else

@@ -56,7 +56,7 @@ public class EnemyWeaponScript : MonoBehaviour
     public void AttackEnd()
     {
         enemyScript.Attacking = false;
-        transform.rotation = Quaternion.Euler(0, 0, 0); ;
+        transform.rotation = Quaternion.Euler(0, 0, 0);
     }
     public void ResetAttackTrigger()
     {

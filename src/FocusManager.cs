@@ -25,8 +25,7 @@ public class FocusManager : MarkedUpMonoBehaviour
     {
         if (GamepadConnected)
         {
-            var gamepad = Gamepad.current;
-            if (gamepad == null)
+            if (Gamepad.current == null)
             {
                 LoseFocus();
                 GamepadConnected = false;
@@ -34,8 +33,7 @@ public class FocusManager : MarkedUpMonoBehaviour
         }
         else
         {
-            var gamepad = Gamepad.current;
-            if (gamepad != null)
+            if (Gamepad.current != null)
             {
                 // On connect, the Menu scene focuses its play button. In other scenes, focus is
                 // set only while paused.

@@ -36,8 +36,8 @@ public class ParallaxActor : BetterMonoBehaviour
             // temp is how far the camera has moved relative to this layer; when it passes one
             // lenght beyond startpos the layer jumps a full lenght so a tiled background seems
             // endless. Example: lenght 20, startpos 0, temp 21 gives startpos 20.
-            float temp = (cam.transform.position.x * (1 - parallaxEffect));
-            float distance = (cam.transform.position.x * parallaxEffect);
+            float temp = cam.transform.position.x * (1 - parallaxEffect);
+            float distance = cam.transform.position.x * parallaxEffect;
 
             transform.position = new Vector3(startpos + distance, transform.position.y, transform.position.z);
             if (temp > startpos + lenght) startpos += lenght;

@@ -30,7 +30,7 @@ public class PauseMenuScript : MarkedUpMonoBehaviour
     /// </summary>
     private void Update() {
         if (CustomInputSystem.Inputs.Player.Pause.IsPressed()) {
-            Pause((default(InputAction.CallbackContext)));
+            Pause(default(InputAction.CallbackContext));
         }
     }
 

@@ -398,7 +398,7 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
             // shorter than a frame, so each step is about one frame.
             for (int i = 0; i < slideTime; i++)
             {
-                float CurrentSpeed = Mathf.Lerp(SlidingSpeed, EndSlidingSpeed, (float)i/slideTime) + Mathf.Sign(SlidingSpeed) * bonusSpeed*Time.deltaTime;
+                float CurrentSpeed = Mathf.Lerp(SlidingSpeed, EndSlidingSpeed, i/slideTime) + Mathf.Sign(SlidingSpeed) * bonusSpeed*Time.deltaTime;
 
                 if (!isOnSlope)
                 {

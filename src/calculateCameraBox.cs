@@ -25,7 +25,7 @@ public class CalculateCameraBox : MonoBehaviour
     public void CalculateBoxCollider()
     {
         sizeY = cam.orthographicSize * 2;
-        ratio = (float)Screen.width / (float)Screen.height;
+        ratio = (float)Screen.width / Screen.height;
         sizeX = sizeY * ratio;
         camBox.size = new Vector2(sizeX, sizeY);
     }
