@@ -235,7 +235,7 @@ public class Effects : BetterMonoBehaviour
         // Turning the camera off while moving it stops Cinemachine from smoothing between
         // positions after the shake.
         vCam.enabled = false;
-        vCam.transform.SetPositionAndRotation(new Vector3(0, 0, -10), Quaternion.identity);
+        vCam.transform.SetPositionAndRotation(_initialPosition, Quaternion.identity);
         vCam.enabled = true;
         perlin.m_AmplitudeGain = 0;
     }

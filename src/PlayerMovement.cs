@@ -301,13 +301,13 @@ public class PlayerMovement : MarkedUpMonoBehaviour, IPartOfPlayer
        
         if (!core.FacingRight)
         {
-            // Degrees to radians: 0.017453292 is pi/180, so a 30 degree slope gives about 0.524
-            // rad. A left-facing player turns the particles pi around Y, so the Z sign flips.
-            SlideParticles.startRotation3D = new Vector3(0, Mathf.PI, tiltAngle * 0.017453292f);
+            // Degrees to radians: a 30 degree slope gives about 0.524 rad. A left-facing player
+            // turns the particles pi around Y, so the Z sign flips.
+            SlideParticles.startRotation3D = new Vector3(0, Mathf.PI, tiltAngle * Mathf.Deg2Rad);
         }
         else
         {
-            SlideParticles.startRotation3D = new Vector3(0, 0, -tiltAngle * 0.017453292f);
+            SlideParticles.startRotation3D = new Vector3(0, 0, -tiltAngle * Mathf.Deg2Rad);
         }
         if(core.Dying)
         {

@@ -289,7 +289,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = MathF.PI;
-        internal const float Deg2Rad = MathF.PI / 180f;
+        public const float Deg2Rad = MathF.PI / 180f;
         internal const float Rad2Deg = 180f / MathF.PI;
 
         public static float Abs(float f) => Math.Abs(f);
